@@ -4,6 +4,8 @@ using System.Threading;
 
 namespace AccessScanner
 {
+    public delegate void UpdateProgressCallback(String step, int progress);
+
     public partial class MainForm : Form
     {
         private ScanThread worker;

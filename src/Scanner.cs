@@ -86,7 +86,7 @@ namespace AccessScanner
             TextWriter tw = null;
             try
             {
-                tw = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\AccessScanner-Report.html");
+                tw = new StreamWriter(fileName);
                 // The writer flushed into the stream above, so rewind before reading it back.
                 ms.Seek(0, SeekOrigin.Begin);
                 TextReader tr = new StreamReader(ms);
