@@ -1,26 +1,101 @@
 using System;
 using System.IO;
+using Mono.Unix.Native;
 using Xunit;
 
 namespace AccessScanner.Tests
 {
-    public class ScannerTests
+    public class ScannerTests : IDisposable
     {
-        [Fact]
-        public void EmptyFolderNameFailsAndLeavesAnEmptyReport()
-        {
-            Scanner scanner = new Scanner("", true);
-            Assert.ThrowsAny<ArgumentException>(() => scanner.Scan());
+        private String root = Path.Combine(Path.GetTempPath(), "AccessScannerTest-" + Guid.NewGuid());
+        private String report = Path.GetTempFileName();
 
-            String report = Path.GetTempFileName();
+        public void Dispose()
+        {
+            Directory.Delete(root, true);
+            File.Delete(report);
+        }
+
+        // Makes root\name (or the root itself for null) with the given octal mode.
+        private void MakeFolder(String name, String mode)
+        {
+            String path = (name == null) ? root : Path.Combine(root, name);
+            Directory.CreateDirectory(path);
+            Syscall.chmod(path, (FilePermissions)Convert.ToUInt32(mode, 8));
+        }
+
+        // Scans as ScanThread does, then saves as the form does.
+        private String ScanAndReport(Scanner scanner, bool hideDirectories, bool hideAccounts)
+        {
+            scanner.Scan();
+            scanner.SaveReport(report, hideDirectories, hideAccounts, true);
+            return File.ReadAllText(report);
+        }
+
+        [Fact]
+        public void BadFolderFailsAndLeavesAnEmptyReport()
+        {
+            Directory.CreateDirectory(root);
+            Assert.ThrowsAny<ArgumentException>(() => new Scanner("", true).Scan());
+            Scanner scanner = new Scanner(Path.Combine(root, "missing"), true);
+            Assert.Throws<DirectoryNotFoundException>(() => scanner.Scan());
+
+            scanner.SaveReport(report, true, true, true);
+            Assert.Contains("The list is empty", File.ReadAllText(report));
+        }
+
+        [Fact]
+        public void ReportShowsMissingRulesAndOwnerChanges()
+        {
+            MakeFolder(null, "755");
+            MakeFolder("locked", "700");
+            MakeFolder("other", "755");
+            Syscall.chown(Path.Combine(root, "other"), 1, 1);
+
+            String text = ScanAndReport(new Scanner(root, true), true, true);
+            Assert.Contains("<li class='missed'>Everyone <i>+read</i></li>", text);
+            Assert.Contains("<li class='missed'>CREATOR GROUP <i>+read</i></li>", text);
+            Assert.Contains("<div class=\"owner\">\nS-1-22-1-1\n</div>", text.Replace("\r", ""));
+
+            text = ScanAndReport(new Scanner(root, false), false, true);
+            Assert.DoesNotContain("S-1-22-1-", text);
+        }
+
+        [Fact]
+        public void HideOptionsLeaveOutPlainFoldersAndSystemAccounts()
+        {
+            MakeFolder(null, "755");
+            MakeFolder("plain", "755");
+            // Children are listed only when one of them has effects.
+            MakeFolder("locked", "700");
+            Scanner scanner = new Scanner(root, true);
+
+            String text = ScanAndReport(scanner, true, true);
+            Assert.DoesNotContain("plain</span>", text);
+            Assert.DoesNotContain("CREATOR OWNER", text);
+
+            text = ScanAndReport(scanner, false, false);
+            Assert.Contains("plain</span>", text);
+            Assert.Contains("CREATOR OWNER <i>+write</i>", text);
+        }
+
+        [Fact]
+        public void SaveCopiesTheLastReport()
+        {
+            MakeFolder(null, "755");
+            Scanner scanner = new Scanner(root, true);
+            String copy = report + ".copy.html";
+            Assert.False(scanner.ReSaveReport(copy));
+
+            String text = ScanAndReport(scanner, true, true);
             try
             {
-                scanner.SaveReport(report, true, true, true);
-                Assert.Contains("The list is empty", File.ReadAllText(report));
+                Assert.True(scanner.ReSaveReport(copy));
+                Assert.Equal(text, File.ReadAllText(copy));
             }
             finally
             {
-                File.Delete(report);
+                File.Delete(copy);
             }
         }
     }
