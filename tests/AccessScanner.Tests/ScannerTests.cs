@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using Mono.Unix.Native;
 using Xunit;
 
@@ -12,7 +14,8 @@ namespace AccessScanner.Tests
 
         public void Dispose()
         {
-            Directory.Delete(root, true);
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
             File.Delete(report);
         }
 
@@ -35,7 +38,6 @@ namespace AccessScanner.Tests
         [Fact]
         public void BadFolderFailsAndLeavesAnEmptyReport()
         {
-            Directory.CreateDirectory(root);
             Assert.ThrowsAny<ArgumentException>(() => new Scanner("", true).Scan());
             Scanner scanner = new Scanner(Path.Combine(root, "missing"), true);
             Assert.Throws<DirectoryNotFoundException>(() => scanner.Scan());
@@ -49,16 +51,27 @@ namespace AccessScanner.Tests
         {
             MakeFolder(null, "755");
             MakeFolder("locked", "700");
+            // A rule missing in locked is reported there once, not again in each folder below it.
+            MakeFolder("locked/inner", "700");
             MakeFolder("other", "755");
             Syscall.chown(Path.Combine(root, "other"), 1, 1);
 
             String text = ScanAndReport(new Scanner(root, true), true, true);
-            Assert.Contains("<li class='missed'>Everyone <i>+read</i></li>", text);
+            Assert.Equal(2, text.Split(new String[] { "<li class='missed'>Everyone <i>+read</i></li>" }, StringSplitOptions.None).Length);
             Assert.Contains("<li class='missed'>CREATOR GROUP <i>+read</i></li>", text);
             Assert.Contains("<div class=\"owner\">\nS-1-22-1-1\n</div>", text.Replace("\r", ""));
 
             text = ScanAndReport(new Scanner(root, false), false, true);
             Assert.DoesNotContain("S-1-22-1-", text);
+        }
+
+        [Fact]
+        public void RuleTypeShowsSignAndStrongestRight()
+        {
+            SecurityIdentifier everyone = new SecurityIdentifier("S-1-1-0");
+            Assert.Equal("-changeperm,write", new AccessEntry(new FileSystemAccessRule(everyone, FileSystemRights.FullControl, AccessControlType.Deny)).Type);
+            Assert.Equal("+del", new AccessEntry(new FileSystemAccessRule(everyone, FileSystemRights.Delete | FileSystemRights.ReadData, AccessControlType.Allow)).Type);
+            Assert.Equal("+createfolder", new AccessEntry(new FileSystemAccessRule(everyone, FileSystemRights.AppendData, AccessControlType.Allow)).Type);
         }
 
         [Fact]
