@@ -43,11 +43,12 @@ namespace AccessScanner
             // A zero timeout makes this a check, not a wait, so the tick never blocks the UI.
             if ((finishedEvent != null) && (finishedEvent.WaitOne(0, true)))
             {
-                worker.scanner.SaveReport(
+                if (!worker.scanner.SaveReport(
                     Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\AccessScanner-Report.html",
                     hideUninterestingCheckBox.Checked,
                     hideSystemAccountsCheckBox.Checked,
-                    true);
+                    true))
+                    statusLabel.Text = "Error: Cannot write the report";
                 webBrowser.Url = new System.Uri(
                     Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\AccessScanner-Report.html");
                 // Reset so the report is written once per scan rather than on every tick.
@@ -91,7 +92,8 @@ namespace AccessScanner
             {
                 // Copies the report held from the last scan; checkbox changes made since then are
                 // not applied.
-                worker.scanner.ReSaveReport(sfd.FileName);
+                if (!worker.scanner.ReSaveReport(sfd.FileName))
+                    statusLabel.Text = "Error: Cannot write the report";
             }
         }
         public class DirectoryData

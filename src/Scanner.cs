@@ -31,7 +31,10 @@ namespace AccessScanner
             finishedEvent = fe;
         }
 
-        public void SaveReport(String fileName, bool hideDirectories, bool hideAccounts, bool hideInheritedPermissions)
+        /// <summary>
+        /// Returns false when the file cannot be written; the report is still kept for ReSaveReport.
+        /// </summary>
+        public bool SaveReport(String fileName, bool hideDirectories, bool hideAccounts, bool hideInheritedPermissions)
         {
             // The report is built in memory so ReSaveReport can copy the same text to another
             // file.
@@ -99,7 +102,11 @@ namespace AccessScanner
             }
             catch (IOException)
             {
-
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
             }
             finally
             {
@@ -108,6 +115,7 @@ namespace AccessScanner
                     tw.Close();
                 }
             }
+            return true;
         }
 
         /// <summary>
@@ -132,6 +140,10 @@ namespace AccessScanner
                 tw.Close();
             }
             catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
             {
                 return false;
             }

@@ -105,6 +105,9 @@ namespace AccessScanner.Tests
             {
                 Assert.True(scanner.ReSaveReport(copy));
                 Assert.Equal(text, File.ReadAllText(copy));
+                // A path that cannot be written, here a folder, is reported, not thrown.
+                Assert.False(scanner.ReSaveReport(root));
+                Assert.False(scanner.SaveReport(root, true, true, true));
             }
             finally
             {
