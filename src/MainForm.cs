@@ -26,7 +26,7 @@ namespace AccessScanner
             timer.Tick += new EventHandler(this.TimerEvent);
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             webBrowser.AllowWebBrowserDrop = false;
         }

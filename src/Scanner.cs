@@ -342,15 +342,15 @@ namespace AccessScanner
                 // Runs after this folder's rules are added and before its children are scanned, so
                 // children compare against a complete list.
                 de.CheckInheritingRules();
-                DirectoryInfo[] ds2 = di.GetDirectories();
+                DirectoryInfo[] dirs = di.GetDirectories();
                 // With no subfolders the step is not finite, but the loop below does not run.
-                double step = (endProgress - startProgress)/ds2.Length;
+                double step = (endProgress - startProgress)/dirs.Length;
                 double sp = startProgress;
-                foreach (DirectoryInfo diSub in ds2)
+                foreach (DirectoryInfo diSub in dirs)
                 {
-                    DirectoryEntry dInt = Scan(directoryName + "\\" + diSub.Name, sp, sp+step, de);
-                    de.AddSubDirectory(dInt);
-                    de.DirectoryCount += dInt.DirectoryCount;
+                    DirectoryEntry deSub = Scan(directoryName + "\\" + diSub.Name, sp, sp+step, de);
+                    de.AddSubDirectory(deSub);
+                    de.DirectoryCount += deSub.DirectoryCount;
                     sp += step;
                 }
             }
