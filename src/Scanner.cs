@@ -86,36 +86,7 @@ namespace AccessScanner
             }
             mw.WriteLine("</body></html>");
             mw.Flush();
-            TextWriter tw = null;
-            try
-            {
-                tw = new StreamWriter(fileName);
-                // The writer flushed into the stream above, so rewind before reading it back.
-                ms.Seek(0, SeekOrigin.Begin);
-                TextReader tr = new StreamReader(ms);
-                String line;
-                while ((line = tr.ReadLine()) != null)
-                {
-                    tw.WriteLine(line);
-                }
-                tw.Close();
-            }
-            catch (IOException)
-            {
-                return false;
-            }
-            catch (UnauthorizedAccessException)
-            {
-                return false;
-            }
-            finally
-            {
-                if (tw != null)
-                {
-                    tw.Close();
-                }
-            }
-            return true;
+            return ReSaveReport(fileName);
         }
 
         /// <summary>
